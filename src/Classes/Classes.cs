@@ -8,7 +8,7 @@ public enum AdvertMode {mobClix, APP_CIRCLE, None};
 
 enum EditMode {Drag, DeleteNode, AddNode};
 
-public enum GameMode {Classic, Hard, Continous, Puzzle, Terminator};
+public enum GameMode {Classic, Hard, Continous, Puzzle, Terminator, Easy};
 
 public enum LetterSet {all_letters, vowels, consonants, consonantsLow, consonantsHigh};
 

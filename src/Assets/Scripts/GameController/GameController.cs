@@ -4,6 +4,8 @@ using System.Collections.Generic;
 
 public class Gamecontroller : MonoBehaviour {
 	
+	public enum InsertMode {What_Letters_PlayerHas_From_Dictionary};
+	
 	private int[][] spawnTokenChance = new int[][]
 						{new int[]{ 0,-1,-1,-1,-2,-2},
 						new int[]{ 0,1,1,-1,-1,-1},
@@ -2226,7 +2228,7 @@ public class Gamecontroller : MonoBehaviour {
 	    Graphics.DrawMesh (mesh, position, q, material, shadowType, null, shadowCastingMode, null, castShadow, recieveShadow);	
 	}
 	
-	Mesh createLineMesh(Vector3 p1, Vector3 p2, float width)
+	public Mesh createLineMesh(Vector3 p1, Vector3 p2, float width)
 	{
 	    Mesh mesh = new Mesh();
 	    p1 -= trailCentre;
