@@ -447,7 +447,7 @@ public class Gamecontroller : MonoBehaviour {
 	}
 	
 	void Start () {
-		
+		bannerObjectScript = mobclixBanner.GetComponent<MobclixAndroidAdapter>();
 		if (bannerObjectScript && deluxeVersion){
 			bannerObjectScript.hideBanner(true);
 		}
