@@ -555,6 +555,7 @@ public class ExtrasScript : MonoBehaviour
 		Rect buttonRect = new Rect(buttonLeft,buttonTop,buttonWidth,buttonHeight);
 		if(GUI.Button(buttonRect,"Classic Mode",extraButtonStyle))
 		{
+			gamecontrollerScript.gameMode = GameMode.Classic;
 			gamecontrollerScript.startLevel();
 		}	
 		
@@ -571,6 +572,7 @@ public class ExtrasScript : MonoBehaviour
 		
 		if(GUI.Button(buttonRect,"Puzzle Mode",extraButtonStyle))
 		{
+			gamecontrollerScript.gameMode = GameMode.Puzzle;
 			gamecontrollerScript.startLevel();
 		}
 		
@@ -588,6 +590,7 @@ public class ExtrasScript : MonoBehaviour
 		
 		if(GUI.Button(buttonRect,"Continous Challenge",extraButtonStyle))
 		{
+			gamecontrollerScript.gameMode = GameMode.Continous;
 			gamecontrollerScript.startLevel();
 		}
 		
@@ -604,6 +607,7 @@ public class ExtrasScript : MonoBehaviour
 		
 		if(GUI.Button(buttonRect,"Expert Challenge",extraButtonStyle))
 		{
+			gamecontrollerScript.gameMode = GameMode.Hard;
 			gamecontrollerScript.startLevel();
 		}
 		
