@@ -22,6 +22,7 @@ public class BurbleScene
 	public static BurbleScene Start(string[] args, string words)
 	{
 		PlayerLoop.Reset();
+		PlayerPrefs.file = "burble.prefs";
 		var scene = new BurbleScene();
 		scene.Build(File.ReadAllText(Resource("levels/levelData.txt")), words, File.ReadAllText(Resource("bonusWords.txt")));
 		foreach (string arg in args) scene.Set(arg);
@@ -39,6 +40,10 @@ public class BurbleScene
 		string[] pair = arg.Split('=', 2);
 		if (pair[0] == "seed") {
 			UnityEngine.Random.seed = int.Parse(pair[1]);
+			return;
+		}
+		if (pair[0] == "prefs") {
+			PlayerPrefs.file = pair[1];
 			return;
 		}
 		FieldInfo field = typeof(Gamecontroller).GetField(pair[0]);

@@ -238,3 +238,48 @@ namespace UnityEngine
 		}
 	}
 }
+
+namespace UnityEngine
+{
+	// Unity's PlayerPrefs, kept in a file that outlives the run; the start says which.
+	public static class PlayerPrefs
+	{
+		static string path = "burble.prefs";
+		static Dictionary<string, string> values;
+
+		public static string file
+		{
+			get { return path; }
+			set { path = value; values = null; }
+		}
+
+		static Dictionary<string, string> Values
+		{
+			get {
+				if (values == null) {
+					values = new Dictionary<string, string>();
+					if (System.IO.File.Exists(path)) {
+						foreach (string line in System.IO.File.ReadAllLines(path)) {
+							string[] pair = line.Split('\t');
+							if (pair.Length == 2) values[pair[0]] = pair[1];
+						}
+					}
+				}
+				return values;
+			}
+		}
+
+		static readonly System.Globalization.CultureInfo invariant = System.Globalization.CultureInfo.InvariantCulture;
+		public static void SetInt(string key, int value) { Values[key] = value.ToString(invariant); }
+		public static void SetFloat(string key, float value) { Values[key] = value.ToString("R", invariant); }
+		public static int GetInt(string key, int defaultValue) { return Values.TryGetValue(key, out string v) ? int.Parse(v, invariant) : defaultValue; }
+		public static float GetFloat(string key, float defaultValue) { return Values.TryGetValue(key, out string v) ? float.Parse(v, invariant) : defaultValue; }
+
+		public static void Save()
+		{
+			var lines = new List<string>();
+			foreach (var pair in Values) lines.Add(pair.Key + "\t" + pair.Value);
+			System.IO.File.WriteAllLines(path, lines);
+		}
+	}
+}

@@ -27,11 +27,26 @@ public class LevelStatus
 		}
 	}
 	
+	string key(string name)
+	{
+		return "level" + levelNumber + name;
+	}
+	
 	public void saveData() 
 	{
+		PlayerPrefs.SetInt(key("completed"), completed ? 1 : 0);
+		PlayerPrefs.SetInt(key("unlocked"), unlocked ? 1 : 0);
+		PlayerPrefs.SetInt(key("bonusWordWon"), bonusWordWon ? 1 : 0);
+		PlayerPrefs.SetInt(key("topScoreWon"), topScoreWon ? 1 : 0);
+		PlayerPrefs.SetInt(key("score"), score);
 	}
 	
 	public void loadData() {
+		completed = PlayerPrefs.GetInt(key("completed"), completed ? 1 : 0) == 1;
+		unlocked = PlayerPrefs.GetInt(key("unlocked"), unlocked ? 1 : 0) == 1;
+		bonusWordWon = PlayerPrefs.GetInt(key("bonusWordWon"), bonusWordWon ? 1 : 0) == 1;
+		topScoreWon = PlayerPrefs.GetInt(key("topScoreWon"), topScoreWon ? 1 : 0) == 1;
+		score = PlayerPrefs.GetInt(key("score"), score);
 	}
 }
 
@@ -139,10 +154,45 @@ public class PersistentData
 	
 	public void saveData() 
 	{
+		for(int i = 0; i < MAX_LEVEL_SETS; i++) {
+			PlayerPrefs.SetInt("levelSetsUnlocked" + i, levelSetsUnlocked[i] ? 1 : 0);
+		}
+		PlayerPrefs.SetInt("maxLevelUnlocked", maxLevelUnlocked);
+		PlayerPrefs.SetInt("bonusWordIndex", bonusWordIndex);
+		PlayerPrefs.SetFloat("musicVolume", musicVolume);
+		PlayerPrefs.SetFloat("soundVolume", soundVolume);
+		PlayerPrefs.SetInt("renderDetailLevel", renderDetailLevel);
+		PlayerPrefs.SetInt("numberTimesGameStarted", numberTimesGameStarted);
+		PlayerPrefs.SetInt("levelStartedCount", levelStartedCount);
+		PlayerPrefs.SetInt("nextTutorialIndex", nextTutorialIndex);
+		PlayerPrefs.SetInt("advertsVisible", advertsVisible ? 1 : 0);
+		PlayerPrefs.SetInt("testerAge", testerAge);
+		PlayerPrefs.SetInt("testerSex", testerSex);
+		PlayerPrefs.SetInt("testerExperience", testerExperience);
+		foreach (LevelStatus ls in levelsStatus) 
+		{
+			ls.saveData();
+		}
+		PlayerPrefs.Save();
 	}
 	
 	public void loadData()
 	{
+		for(int i = 0; i < MAX_LEVEL_SETS; i++) {
+			levelSetsUnlocked[i] = PlayerPrefs.GetInt("levelSetsUnlocked" + i, levelSetsUnlocked[i] ? 1 : 0) == 1;
+		}
+		maxLevelUnlocked = PlayerPrefs.GetInt("maxLevelUnlocked", maxLevelUnlocked);
+		bonusWordIndex = PlayerPrefs.GetInt("bonusWordIndex", bonusWordIndex);
+		musicVolume = PlayerPrefs.GetFloat("musicVolume", musicVolume);
+		soundVolume = PlayerPrefs.GetFloat("soundVolume", soundVolume);
+		renderDetailLevel = PlayerPrefs.GetInt("renderDetailLevel", renderDetailLevel);
+		numberTimesGameStarted = PlayerPrefs.GetInt("numberTimesGameStarted", numberTimesGameStarted);
+		levelStartedCount = PlayerPrefs.GetInt("levelStartedCount", levelStartedCount);
+		nextTutorialIndex = PlayerPrefs.GetInt("nextTutorialIndex", nextTutorialIndex);
+		advertsVisible = PlayerPrefs.GetInt("advertsVisible", advertsVisible ? 1 : 0) == 1;
+		testerAge = PlayerPrefs.GetInt("testerAge", testerAge);
+		testerSex = PlayerPrefs.GetInt("testerSex", testerSex);
+		testerExperience = PlayerPrefs.GetInt("testerExperience", testerExperience);
 		foreach (LevelStatus ls in levelsStatus) 
 		{
 			ls.loadData();
