@@ -750,10 +750,11 @@ public class Gamecontroller : MonoBehaviour {
 			maxtries--;
 			int randomTrail = Random.Range(0,allLetterTrails.Length);
 			List <GameObject> trailToPick = allLetterTrails[randomTrail];
-			if (leterIndex == -1){
-				leterIndex = Random.Range(0, trailToPick.Count);
+			int pickIndex = leterIndex;
+			if (pickIndex == -1){
+				pickIndex = Random.Range(0, trailToPick.Count);
 			}
-			GameObject randomGameObject = trailToPick[leterIndex];
+			GameObject randomGameObject = trailToPick[pickIndex];
 			succeded = setLetterAsSpawner(randomGameObject);
 		}
 		
