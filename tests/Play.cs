@@ -18,6 +18,11 @@ static class Play
 		return output.ToString();
 	}
 
+	public static T Find<T>(this BurbleScene scene) where T : Component
+	{
+		return PlayerLoop.Objects.Select(go => go.GetComponent<T>()).First(c => c != null);
+	}
+
 	public static GUIRecord Drawn(string text)
 	{
 		return GUI.drawn.LastOrDefault(r => r.text == text);

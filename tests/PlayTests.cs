@@ -28,6 +28,13 @@ public class PlayTests
 		Assert.True(Play.Drawn("Continue To Game").enabled);
 		scene.Click("Continue To Game");
 		Assert.Equal(MenuMode.splashScreen, scene.game.menuMode);
+
+		scene.Do("click 160 240", "wait 1");
+		scene.Click("Options");
+		scene.Do("wait 1");
+		scene.Click("Reset Game");
+		Assert.Equal(MenuMode.Tester_Details, scene.game.menuMode);
+		Assert.Equal(-1, scene.game.persistentData.testerAge);
 	}
 
 	[Fact]
@@ -172,6 +179,15 @@ public class PlayTests
 		Assert.Equal(-z, Nodes(scene)[0].z);
 		scene.Click("FlipH");
 		Assert.Equal(-x, Nodes(scene)[0].x);
+
+		scene.Do("wait 30");
+		int count = scene.Bubbles().Count;
+		scene.Click("toggle letters");
+		Assert.True(count > 0);
+		Assert.Empty(scene.Bubbles());
+		GUIRecord snap = GUI.drawn.Find(r => r.kind == "Slider");
+		scene.Do($"click {snap.rect.x + 1} {snap.rect.y + 1}");
+		Assert.Equal(5, scene.Find<LevelEditor>().snapValue);
 
 		scene.Click("tree");
 		scene.Do("type s");

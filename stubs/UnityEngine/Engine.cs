@@ -29,7 +29,7 @@ namespace UnityEngine
 		public static void OpenURL(string url) { openedURL = url; }
 	}
 
-	public enum KeyCode { None, Backspace, Return, Escape, Space, Menu }
+	public enum KeyCode { Menu }
 
 	public static class Input
 	{
