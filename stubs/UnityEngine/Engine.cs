@@ -249,7 +249,6 @@ namespace UnityEngine
 
 		public static string file
 		{
-			get { return path; }
 			set { path = value; values = null; }
 		}
 
