@@ -164,6 +164,28 @@ public class BurbleScene
 		extras.gameManager = manager;
 		extras.GameHUD = hudObject;
 		extras.menuBackColor = new Color(0.3f, 0.3f, 0.5f, 1f);
+		extras.instructionStrings1 = new[] {
+			"Complete a level to unlock the levels beside it.",
+			"Each level has three stars: complete it, beat its target score, and collect its bonus word.",
+			"Three stars on all nine levels open the Bonus Level.",
+			"Next Set moves on to the next set of levels once that set is unlocked." };
+		extras.instructionStrings2 = new[] {
+			"Drag a bubble onto another to swap them. A swap costs points from your next word; a longer swap costs more.",
+			"Four or more letters in a row on a trail that spell a word, either way round, light up: tap to collect them.",
+			"Each word fills the bar; a full bar completes the level.",
+			"If a trail fills to its end, the level is lost." };
+		extras.instructionStrings3 = new[] {
+			"Each word turns a bubble gold, with a number that grows with every word, more for long ones: a word through it scores that many times over.",
+			"A spawner bubble keeps adding letters to its trail until you collect it in a word.",
+			"Tap the start of a trail to add a letter to it.",
+			"Shuffle gives every trail new letters, and a few more. The level's bonus word scores big and wins a star." };
+		extras.instructionString4 = new[] {
+			"Classic Mode: the trails speed up as you play.",
+			"Puzzle Mode (one star on the level): the trails stand still, and a swap adds letters to its trail instead of costing points.",
+			"Continous Challenge (two stars): a full bar empties and the level goes on.",
+			"Expert Challenge (three stars): words need five letters or more, and score double." };
+		extras.creditStrings = new[] { "Created by", "Zalvitix Dog" };
+		extras.purchaseNotSupportedText = "In-app purchases can't be made on this device, so level sets and advert removal can't be bought here.";
 
 		var cameraObject = new GameObject("Main Camera");
 		cameraObject.transform.position = new Vector3(0, 5, 0);

@@ -66,12 +66,14 @@ public class MenuTests
 		scene.Do("wait 1");
 		Assert.Equal(MenuMode.purchaseLevelScreen, scene.game.menuMode);
 		Assert.Null(Play.Drawn("Purchase Levels"));
+		Assert.Contains("can't be made on this device", GUI.drawn.Last(r => r.kind == "Label").text);
 		scene.Click("Back");
 		scene.Do("wait 1");
 		scene.Click("Remove Adverts");
 		scene.Do("wait 1");
 		Assert.Equal(MenuMode.Remove_Adverts, scene.game.menuMode);
 		Assert.Null(Play.Drawn("Remove Adds"));
+		Assert.Contains("can't be made on this device", GUI.drawn.Last(r => r.kind == "Label").text);
 	}
 
 	[Fact]
@@ -100,10 +102,18 @@ public class MenuTests
 		BurbleScene scene = LevelSelect();
 		scene.Click("Instructions");
 		scene.Do("wait 1");
+		Assert.NotNull(Play.Drawn("Complete a level to unlock the levels beside it."));
 		scene.Click("NEXT");
 		scene.Do("wait 1");
+		Assert.NotNull(Play.Drawn("Each word fills the bar; a full bar completes the level."));
 		scene.Click("NEXT");
 		Assert.Equal(MenuMode.Instructions3, scene.game.menuMode);
+		scene.Do("wait 1");
+		Assert.NotNull(Play.Drawn("Tap the start of a trail to add a letter to it."));
+		scene.Click("NEXT");
+		scene.Do("wait 1");
+		Assert.NotNull(Play.Drawn("Classic Mode: the trails speed up as you play."));
+		scene.Click("BACK");
 		scene.Do("wait 1");
 		scene.Click("BACK");
 		Assert.Equal(MenuMode.Instructions2, scene.game.menuMode);
@@ -114,6 +124,7 @@ public class MenuTests
 		scene.Do("wait 1");
 		scene.Click("Credits");
 		scene.Do("wait 1");
+		Assert.NotNull(Play.Drawn("Zalvitix Dog"));
 		scene.Click("MENU");
 		Assert.Equal(MenuMode.LevelSelect, scene.game.menuMode);
 	}
