@@ -38,6 +38,7 @@ public class BurbleScene
 	void Set(string arg)
 	{
 		string[] pair = arg.Split('=', 2);
+		if (pair.Length < 2) throw new ArgumentException("unknown argument: " + arg);
 		if (pair[0] == "seed") {
 			UnityEngine.Random.seed = int.Parse(pair[1]);
 			return;
@@ -47,7 +48,7 @@ public class BurbleScene
 			return;
 		}
 		FieldInfo field = typeof(Gamecontroller).GetField(pair[0]);
-		if (field == null || pair.Length < 2) throw new ArgumentException("unknown argument: " + arg);
+		if (field == null) throw new ArgumentException("unknown argument: " + arg);
 		Type type = field.FieldType;
 		field.SetValue(game, type.IsEnum ? Enum.Parse(type, pair[1]) : Convert.ChangeType(pair[1], type, CultureInfo.InvariantCulture));
 	}

@@ -65,6 +65,14 @@ public class PlayTests
 		Assert.True(scene.game.persistentData.score > 0);
 		Assert.Equal(count - 4, scene.Bubbles().Count);
 		Assert.Null(Play.Drawn("Word: " + word.ToUpper()));
+
+		// The bonus word and its reverse both spelled: the word found holds its own four bubbles, in its order.
+		string reversed = new string(word.Reverse().ToArray());
+		scene = Play.Start(word + "\n" + reversed, "seed=4", "menuMode=Game");
+		scene.game.bonusWord = word;
+		scene.Do("wait 30", $"drag {fifth.x} {fifth.y} {first.x} {first.y}", "wait 20");
+		Assert.Equal(reversed, scene.game.wordFound);
+		Assert.Equal(reversed, new string(scene.game.wordFoundO.Select(o => o.GetComponent<LetterBubbleScript>().letterChar).ToArray()));
 	}
 
 	[Fact]
@@ -125,6 +133,7 @@ public class PlayTests
 		Assert.True(scene.game.levelLost);
 		Assert.NotNull(Play.Drawn("Level Lost!"));
 		Assert.Null(Play.Drawn("gameNextTexture"));
+		Assert.Equal(0f, scene.game.gameOverObjects[0].transform.localScale.magnitude);
 
 		scene.Click("gameRestartTexture");
 		Assert.False(scene.game.levelLost);

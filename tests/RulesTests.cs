@@ -56,6 +56,18 @@ public class RulesTests
 		progress.unlockLevels(0);
 		Assert.True(progress.getLevelUnlocked(9));
 
+		progress = NewProgress();
+		for (int i = 0; i < 9; i++) {
+			progress.levelsStatus[i].completed = i != 8;
+			progress.levelsStatus[i].topScoreWon = i != 8;
+			progress.levelsStatus[i].bonusWordWon = true;
+		}
+		GameObject.Find("GameManagerObject").GetComponent<Gamecontroller>().currentLevel = new LevelClass { targetScore = 100 };
+		progress.currentLevelIDX = 8;
+		progress.score = 200;
+		progress.setLevelCompleted();
+		Assert.True(progress.getLevelUnlocked(9));
+
 		progress.levelsStatus[8].unlocked = false;
 		progress.unlockLevels(9);
 		Assert.False(progress.getLevelUnlocked(8));

@@ -63,6 +63,7 @@ public class GameOverObject : MonoBehaviour
 		}
 				
 		transform.position = currentPos;
+		transform.localScale = startingScale * currentScale;
 	}
 	
 	public void doBurst()

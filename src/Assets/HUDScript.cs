@@ -732,6 +732,7 @@ public class HUDScript : MonoBehaviour {
 		}
 		
 		if(Input.GetKey(KeyCode.Menu)){
+			gamecontrollerScript.persistentData.setLevelCompleteScore();
 			gamecontrollerScript.menuMode = MenuMode.LevelSelect;
 			gamecontrollerScript.persistentData.nextTutorialIndex = 10;
 			gamecontrollerScript.logLevelQuitEvent();

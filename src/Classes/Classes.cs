@@ -59,6 +59,7 @@ public class GamePlayDataManager
         {
             if (p.quantity > maxValue) { maxValue = p.quantity; }
         }
+        if (maxValue == 0) { startedString = "0"; return 0.0f; }
         float res = (float)levelStarted[levelNumber].quantity / (float)maxValue;
         startedString = levelStarted[levelNumber].quantity.ToString();
         return Mathf.Pow((float)res, 0.5f); // square root scale
@@ -82,11 +83,9 @@ public class GamePlayDataManager
     private float getNextNumber(ref string line)
     {   // strip out text
         string str = string.Empty;
-        char currentChar = line[0];
-        while ((currentChar < '0' || currentChar > '9') && line.Length > 0)
+        while (line.Length > 0 && (line[0] < '0' || line[0] > '9'))
         {
             line = line.Substring(1);
-            currentChar = line[0];
         }
         while (line.Length > 0 && (line[0] >= '0' && line[0] <= '9') && line[0] != '.')
         {
@@ -120,9 +119,9 @@ public class GamePlayDataManager
                 lineCount++;
             } while (file.Peek() != -1);
         }
-        catch
+        catch (System.Exception e)
         {
-            Debug.Log("File is empty");
+            Debug.Log("Reading " + fileName + " stopped at line " + (lineCount + 1) + ": " + e.Message);
         }
         finally
         {

@@ -42,7 +42,7 @@ public class PathClass
 
 
         Vector3 p1 = curvePointsCentre3[i];
-        if (i < curvePointsCentre3.Length - 2) { i++; }
+        if (i < curvePointsCentre3.Length - 1) { i++; }
         Vector3 p2 = curvePointsCentre3[i];
 
         Vector3 toRet = p1 + (p2 - p1) * fract;
@@ -204,7 +204,7 @@ public class PathClass
             }
         }
         
-        centrePoints.Add(HermiteClass.hermiteCurveFit(p0, p1, t0, t1, 1.0f));
+        centrePoints.Add(nodeList3[numberNodes - 1]);
         curvePointsCentre3 = centrePoints.ToArray();
         pathLength = centrePoints.Count * inc;
 

@@ -48,7 +48,7 @@ public class lightShaft : MonoBehaviour
         newMesh.RecalculateNormals();
         GetComponent<MeshFilter>().mesh = newMesh;
 
-        position = new Vector3();
+        position = new Vector3(startX, 0, 0);
         timeOffset = (float)UnityEngine.Random.Range(0, 1000) / 500.0f;
         length = UnityEngine.Random.Range(minLength, maxLength);
     }

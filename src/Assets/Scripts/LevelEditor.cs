@@ -449,7 +449,7 @@ public class LevelEditor : MonoBehaviour {
 					Rect rect = new Rect(temppoint2.x-nodeSize/2, temppoint2.y-nodeSize/2, nodeSize, nodeSize);
 					
 
-					if(rect.Contains(Event.current.mousePosition) && j < item.nodeList3.Length-1)
+					if(rect.Contains(Event.current.mousePosition))
 					{
 						Event e = Event.current;
 						
@@ -514,6 +514,7 @@ public class LevelEditor : MonoBehaviour {
 						item.nodeList3 = v.ToArray();
 						
 						
+						gamecontrollerScript.currentLevel.rebuildLevelData();
 						gamecontrollerScript.setStartAndEndIcons();
 
 						return;
@@ -568,6 +569,7 @@ public class LevelEditor : MonoBehaviour {
 							gamecontrollerScript.currentLevel.pathTypes = pathClasses.ToArray();
 						}
 						
+						gamecontrollerScript.currentLevel.rebuildLevelData();
 						gamecontrollerScript.setStartAndEndIcons();
 						return;
 					}			

@@ -274,11 +274,11 @@ public class PersistentData
 		{
 		}
 		
-		unlockLevels(currentLevelIDX);
 		if (score > gameController.currentLevel.targetScore) 
 		{
 			levelsStatus[currentLevelIDX].topScoreWon = true;
 		}
+		unlockLevels(currentLevelIDX);
 		saveData();
 	}
 	

@@ -183,6 +183,7 @@ public class Gamecontroller : MonoBehaviour {
 	private AdvertMode advertMode = AdvertMode.mobClix;
 	private LetterBubbleScript adjacentMouseOverLetterScript;
 	private int adjacentMouseOverindex;
+	private Mesh selectingLine;
 	
 	public GamePlayDataManager gamePlayDataManager;
 	
@@ -1132,8 +1133,8 @@ public class Gamecontroller : MonoBehaviour {
 							if (wordFound == null || thisWordVal > currentWordValue) {
 								if (testWord2.Length >= getMinWordLength()){
 									wordFound = testWord2;
-									tempTrailObject.Reverse();
-									wordFoundO = tempTrailObject;
+									wordFoundO = new List <GameObject>(tempTrailObject);
+									wordFoundO.Reverse();
 									wordStartIDX = i;
 									wordEndIDX = j;
 									gtrail = trailPt;
@@ -1430,7 +1431,7 @@ public class Gamecontroller : MonoBehaviour {
 			p1.y = p2.y;
 		}else{
 			p2 = selectedLetter.transform.position;
-			if (persistentData.insertMode == 1){
+			if (persistentData.insertMode == 1 && adjacentMouseOverLetterScript){
 				p1 = (mouseOverLetter.transform.position + adjacentMouseOverLetterScript.transform.position) * 0.5f;
 			}else{
 				p1 = mouseOverLetter.transform.position;
@@ -1444,8 +1445,9 @@ public class Gamecontroller : MonoBehaviour {
 		Color thisCol = penaltyCostColors[penaltyCost];
 		thisCol.a = 0.5f;
 		mouseOverMaterial.color = thisCol; 
-		Mesh newLine = createLineMesh(p1 + new Vector3(0f, 0.1f, 0f), p2  + new Vector3(0f, 0.1f, 0f) , 0.05f);
-		renderMesh (newLine, mouseOverMaterial);
+		Destroy (selectingLine);
+		selectingLine = createLineMesh(p1 + new Vector3(0f, 0.1f, 0f), p2  + new Vector3(0f, 0.1f, 0f) , 0.05f);
+		renderMesh (selectingLine, mouseOverMaterial);
 		
 	}
 	
@@ -1619,8 +1621,8 @@ public class Gamecontroller : MonoBehaviour {
 				if (lBubbleScript2.depthAlpha > 0.5f){
 					if (persistentData.insertMode == 1 && mouseOverGameObject){
 						GameObject	mouseOverGameObject2 = doLetterCollision (mousePosition, pathIndex, out adjacentMouseOverindex, letterindex, mouseOverGameObject);
-						adjacentMouseOverLetterScript = mouseOverGameObject2.GetComponent <LetterBubbleScript>();
-						adjacentMouseOverLetterScript.mouseOver = true;
+						adjacentMouseOverLetterScript = mouseOverGameObject2 ? mouseOverGameObject2.GetComponent <LetterBubbleScript>() : null;
+						if (adjacentMouseOverLetterScript) adjacentMouseOverLetterScript.mouseOver = true;
 					}
 					
 					lBubbleScript2.mouseOver = true;
@@ -1681,7 +1683,7 @@ public class Gamecontroller : MonoBehaviour {
 			if (selectedLetter != null && test == selectedLetter && selectedLetterScript.inWord){
 				removeWordCheck();
 			}else if (test != null && test != selectedLetter ){
-				if (persistentData.insertMode == 1){
+				if (persistentData.insertMode == 1 && thisPathIndex == selectedpathIndex){
 					doLetterInsert(test, thisPathIndex, thisLetterIndex);	
 				}else{
 					doLetterSwap(test, thisPathIndex, thisLetterIndex);	
