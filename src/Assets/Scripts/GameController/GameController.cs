@@ -1340,7 +1340,7 @@ public class Gamecontroller : MonoBehaviour {
 	
 		thisLetterIndex = 0;
 		thisPathIndex = 0;
-		adjacentMouseOverindex = 0;
+		adjacentMouseOverindex = loopindex;
 		
 		List <GameObject> loopPath = allLetterTrails[pathIndex];
 		float thisClosestTest = float.PositiveInfinity;
