@@ -606,13 +606,13 @@ public class HUDScript : MonoBehaviour {
 		}
 		
 		
-		if(gamecontrollerScript.persistentData.currentLevelIDX % 10 == 8){
+		if(gamecontrollerScript.persistentData.currentLevelIDX % gamecontrollerScript.levelsInSet == 8){
 			GUI.enabled = false;
 		}
 		
 		if(GUI.Button(buttonRects[1],gameNextTexture)){
 			
-			if(gamecontrollerScript.persistentData.currentLevelIDX % 10 == 9){
+			if(gamecontrollerScript.persistentData.currentLevelIDX % gamecontrollerScript.levelsInSet == 9){
 				bool isNextSetUnlocked = gamecontrollerScript.persistentData.isNextSetUnlocked();
 				if(isNextSetUnlocked){
 					gamecontrollerScript.persistentData.currentLevelIDX = (gamecontrollerScript.persistentData.currentLevelIDX + 1);

@@ -106,7 +106,7 @@ public class LetterBubbleScript : MonoBehaviour {
 		} else {
 			Debug.Log("null color set found");
 		}
-		letterChar = (char)(letterIDX + 97);//the character of this letter
+		letterChar = (char)(letterIDX + 'a');//the character of this letter
 		this.tokenType = tokenType;
 		setScale(startingScale);
 		setStartingScale(startingScale);

@@ -50,9 +50,9 @@ public class Gamecontroller : MonoBehaviour {
 	public int charCountTotal = 0;
 	public int vowelCountTotal = 0;
 	public int letterDifficulty = 10;
-	public int[] letterValue = new int[26];
-	public int[] charCounts = new int[26];
-	public int[] vc2LetMap = new int[26];
+	public int[] letterValue = new int[maximumLetters];
+	public int[] charCounts = new int[maximumLetters];
+	public int[] vc2LetMap = new int[maximumLetters];
 	public int[] v2LetMap = new int[5];
 	public int[] c2LetMap = new int[21];
 	public int[] vowelCounts = new int[5];
@@ -370,7 +370,7 @@ public class Gamecontroller : MonoBehaviour {
 		pointsPenalty = 1f;
 		
 		selectedpathIndex = 0;
-		persistentData.insertMode = 0;
+		persistentData.insertMode = (int)InsertMode.What_Letters_PlayerHas_From_Dictionary;
 		continousLevel=1;
 	}
 	
@@ -619,7 +619,7 @@ public class Gamecontroller : MonoBehaviour {
 		foreach (GameObject thisGameObject in word){
 			if (thisGameObject != null ){
 				LetterBubbleScript	tempScriptPointer = thisGameObject.GetComponent <LetterBubbleScript>();
-				int tempLetterIndex = tempScriptPointer.letterChar - 97;
+				int tempLetterIndex = tempScriptPointer.letterChar - 'a';
 				thisWord = thisWord + tempScriptPointer.letterChar;
 				newWordValue += letterValue[tempLetterIndex];
 				wordMultiplier *= tempScriptPointer.multiplierValue;
@@ -656,7 +656,7 @@ public class Gamecontroller : MonoBehaviour {
 				bonusValue += 1000;
 			}
 			last = c;
-			int thisLetterIndex = c - 97;
+			int thisLetterIndex = c - 'a';
 			bonusValue += letterValue[thisLetterIndex];
 			bonusValue += letterValue[thisLetterIndex];
 		}
@@ -681,15 +681,15 @@ public class Gamecontroller : MonoBehaviour {
 		if (allLetterTrails.Length == 0){
 			allLetterTrails[trailIDX].Add (letterObject);
 			allLetterTrailScripts [trailIDX].Add(letterObject.GetComponent <LetterBubbleScript>()); 
-			allLetterTrailChars [trailIDX].Add ((char)(letterIDX + 97));
+			allLetterTrailChars [trailIDX].Add ((char)(letterIDX + 'a'));
 		}else{
 			allLetterTrails[trailIDX].Insert(insertPosition, letterObject);
 			allLetterTrailScripts [trailIDX].Insert(insertPosition, letterObject.GetComponent <LetterBubbleScript>()); 
-			allLetterTrailChars [trailIDX].Insert(insertPosition, (char)(letterIDX + 97));
+			allLetterTrailChars [trailIDX].Insert(insertPosition, (char)(letterIDX + 'a'));
 		}
 		
 		LetterBubbleScript letterBubbleScript = letterObject.GetComponent <LetterBubbleScript>();
-		thisChar = (char) (letterIDX + 97);
+		thisChar = (char) (letterIDX + 'a');
 		letterBubbleScript.setUpLetter(letterIDX, TokenType.NORMAL, startingScale, letterValue[letterIDX], letterSize, currentColorSet, this);
 		letterBubbleScript.currentPosition = startPosition;
 		letterBubbleScript.targetPosition = startPosition;
@@ -1230,7 +1230,7 @@ public class Gamecontroller : MonoBehaviour {
 				GameObject newBubbleObject = gtrail[i];
 				LetterBubbleScript newBubble = newBubbleObject.GetComponent <LetterBubbleScript>();
 				
-				float tileValue = 0.1f / charCounts[newBubble.letterChar - 97];
+				float tileValue = 0.1f / charCounts[newBubble.letterChar - 'a'];
 				hudChange += tileValue;
 				
 				Destroy (Instantiate (bubbleBurstPrefab, newBubbleObject.transform.position, Quaternion.identity), 3f);
@@ -2053,7 +2053,7 @@ public class Gamecontroller : MonoBehaviour {
 	}
 	
 	bool isVowel(char index){
-		switch (index + 65){
+		switch (index + 'A'){
 			case ('A'):{
 				return true;	
 			}
@@ -2195,7 +2195,7 @@ public class Gamecontroller : MonoBehaviour {
 			}
 		}
 		
-		for (int safe=0; safe < maximumLetters && getLetterwordFound(decision + 97); decision ++, decision %= maximumLetters, safe ++);
+		for (int safe=0; safe < maximumLetters && getLetterwordFound(decision + 'a'); decision ++, decision %= maximumLetters, safe ++);
 		
 		if (isVowel((char)decision)){
 			noVowelCount = 0;
