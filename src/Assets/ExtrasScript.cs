@@ -395,7 +395,6 @@ public class ExtrasScript : MonoBehaviour
 		string[][] instructions = {instructionStrings1,instructionStrings2,instructionStrings3,instructionString4};
 		
 		float yOffset = Screen.height * 0.19f;
-		int count = 0;
 		
 		string[] strings = instructions[instructionSet];
 		foreach(string credString in strings)
@@ -410,7 +409,6 @@ public class ExtrasScript : MonoBehaviour
 			float instructionHeight  = 0.17f;
 			
 			yOffset += instructionHeight * Screen.height;
-			count ++;	
 			
 			
 		}

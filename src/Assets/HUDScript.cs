@@ -428,7 +428,6 @@ public class HUDScript : MonoBehaviour {
 			GUI.color = c;
 			
 			string wordString = "Word: ";
-			string wordFound = gamecontrollerScript.wordFound;
 			
 			foreach(GameObject go in gamecontrollerScript.wordFoundO){
 				if(go != null){
@@ -454,7 +453,7 @@ public class HUDScript : MonoBehaviour {
 			c = gamecontrollerScript.currentColorSet.wordValueTextColor;
 			flashColor(ref c);
 			GUI.color = c;
-			GUI.Box(pr,wordScore.ToString(),pointsStyle);
+			GUI.Box(pr,wordScore,pointsStyle);
 			
 			GUI.color = Color.white;
 		}
@@ -702,7 +701,6 @@ public class HUDScript : MonoBehaviour {
 		float buttonWidth = levelCompletePopup.width * Screen.width / buttonRects.Length;
 		
 		float buttonHeight = 0.2f * Screen.height;
-		float sideButtonHeight = 0.1f *Screen.height;
 		for(int i = 0; i < buttonRects.Length; i++){
 			buttonRects[i] = new Rect(
 				levelCompletePopup.x * Screen.width,  levelCompletePopup.y * Screen.height,

@@ -142,7 +142,6 @@ public class LetterBubbleScript : MonoBehaviour {
 		spawnEffectCount=spawnEffectCountStart;
 		if(spawnEffects==null){
 			spawnEffects = new GameObject[numberSpawnEffectBubbles];
-			float step =2*Mathf.PI/spawnEffects.Length;
 			for (int i=0;i<spawnEffects.Length;i++){
 				Vector3 position = transform.position;
 
@@ -159,7 +158,6 @@ public class LetterBubbleScript : MonoBehaviour {
 		spawnEffectCount=spawnEffectCountStart;
 		if(spawnEffects==null){
 			spawnEffects = new GameObject[numberBadSpawnEffectBubbles];
-			float step =2*Mathf.PI/spawnEffects.Length;
 			for (int i=0;i<spawnEffects.Length;i++){
 				
 				Vector3 position = transform.position;

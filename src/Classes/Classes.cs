@@ -60,25 +60,25 @@ public class GamePlayDataManager
             if (p.quantity > maxValue) { maxValue = p.quantity; }
         }
         if (maxValue == 0) { startedString = "0"; return 0.0f; }
-        float res = (float)levelStarted[levelNumber].quantity / (float)maxValue;
+        float res = levelStarted[levelNumber].quantity / maxValue;
         startedString = levelStarted[levelNumber].quantity.ToString();
-        return Mathf.Pow((float)res, 0.5f); // square root scale
+        return Mathf.Pow(res, 0.5f); // square root scale
     }
     public float getNormalizedSuccess(int levelNumber, out string successString)
     {   
         float maxValue = levelWon[levelNumber].quantity + levelLost[levelNumber].quantity;
         if (maxValue == 0) { successString = "0%"; return 0.0f; }
-       float res = (float)levelWon[levelNumber].quantity / maxValue;
+       float res = levelWon[levelNumber].quantity / maxValue;
         successString = (res * 100.0f).ToString("F") + '%';
-        return Mathf.Pow((float)res, 2.0f);
+        return Mathf.Pow(res, 2.0f);
     }
     public float getNormalizedQuit(int levelNumber, out string quitString)
     {
         float maxValue = levelStarted[levelNumber].quantity;
         if (maxValue == 0) { quitString = "0%"; return 0.0f; }
-        float res = 1.0f - (float)(levelWon[levelNumber].quantity + levelLost[levelNumber].quantity) / maxValue;
+        float res = 1.0f - (levelWon[levelNumber].quantity + levelLost[levelNumber].quantity) / maxValue;
         quitString = (res * 100.0f).ToString("F") + '%';
-        return Mathf.Pow((float)res, 2.0f);
+        return Mathf.Pow(res, 2.0f);
     }
     private float getNextNumber(ref string line)
     {   // strip out text
@@ -110,9 +110,8 @@ public class GamePlayDataManager
                 {   // ignore 1st line
                     PlayerDataStruct newStruct;
                     int level = (int)getNextNumber(ref line);
-                    newStruct.level = (float)level;
-                    float quantity = getNextNumber(ref line);
-                    newStruct.quantity = quantity;
+                    newStruct.level = level;
+                    newStruct.quantity = getNextNumber(ref line);
                     newStruct.percentage = getNextNumber(ref line);
                     if (level >= 0 && level < MAX_LEVELS) { temp[level] = newStruct; }
                 }

@@ -31,10 +31,9 @@ public class PathClass
 
     public Vector3 getNormalizedCoord(float position)
     {   // give a 0-1 value find position along path
-        float pathPos = position * (float)curvePointsCentre3.Length;
+        float pathPos = position * curvePointsCentre3.Length;
         int i = (int)Mathf.Floor(pathPos);
-        float fract = pathPos - (float)i;
-        float margin = 0.2f;
+        float fract = pathPos - i;
 
         if (i >= curvePointsCentre3.Length)
         { i = curvePointsCentre3.Length - 1; fract = 1.0f; }
@@ -45,9 +44,7 @@ public class PathClass
         if (i < curvePointsCentre3.Length - 1) { i++; }
         Vector3 p2 = curvePointsCentre3[i];
 
-        Vector3 toRet = p1 + (p2 - p1) * fract;
-
-        return toRet;
+        return p1 + (p2 - p1) * fract;
     }
 
     public void animateOuterPoints(float lineWidth, float time, float warp, float warpSpeed)
@@ -187,8 +184,6 @@ public class PathClass
             while (pos < 1.0)
             {
 
-                int count = 0;
-                count++;
                 pos += inc * 1.5f / dist;
                 temp = HermiteClass.hermiteCurveFit(p0, p1, t0, t1, pos);
                 Vector3 lastNode = centrePoints[centrePoints.Count - 1];

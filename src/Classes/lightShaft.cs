@@ -49,7 +49,7 @@ public class lightShaft : MonoBehaviour
         GetComponent<MeshFilter>().mesh = newMesh;
 
         position = new Vector3(startX, 0, 0);
-        timeOffset = (float)UnityEngine.Random.Range(0, 1000) / 500.0f;
+        timeOffset = UnityEngine.Random.Range(0, 1000) / 500.0f;
         length = UnityEngine.Random.Range(minLength, maxLength);
     }
 

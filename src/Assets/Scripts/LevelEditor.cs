@@ -298,7 +298,7 @@ public class LevelEditor : MonoBehaviour {
 				gamecontrollerScript.toggleLetterVisible();
 			}
 
-			snapValueIndex = (int)GUI.HorizontalSlider(new Rect(200,5,80,30),(float)snapValueIndex,0,3);
+			snapValueIndex = (int)GUI.HorizontalSlider(new Rect(200,5,80,30),snapValueIndex,0,3);
 			snapValue = snapValues[snapValueIndex];
 
 		}

@@ -271,7 +271,6 @@ public class Gamecontroller : MonoBehaviour {
 		currentLevel = levels.levelList [thisLevel];
 		currentColorSet = colorSet[thisLevel % colorSet.Length];
 		gameBoard.GetComponent<GameBoardScript>().setColor(currentColorSet.boardColor);
-		Color col = gameBoard.GetComponent<GameBoardScript>().getColor();
 		currentLevel.buildLevelData(lineWidth);
 		
 		trailMaterialAlpha.color = currentColorSet.trailColor;
@@ -669,7 +668,6 @@ public class Gamecontroller : MonoBehaviour {
 			selectedLetterIndex ++;
 		}
 		spawnCount++;
-		char thisChar;
 		
 		PathClass selectedPath = currentLevel.pathTypes[trailIDX];
 		
@@ -689,7 +687,6 @@ public class Gamecontroller : MonoBehaviour {
 		}
 		
 		LetterBubbleScript letterBubbleScript = letterObject.GetComponent <LetterBubbleScript>();
-		thisChar = (char) (letterIDX + 'a');
 		letterBubbleScript.setUpLetter(letterIDX, TokenType.NORMAL, startingScale, letterValue[letterIDX], letterSize, currentColorSet, this);
 		letterBubbleScript.currentPosition = startPosition;
 		letterBubbleScript.targetPosition = startPosition;
@@ -865,9 +862,8 @@ public class Gamecontroller : MonoBehaviour {
 					
 					if (letterBubbleScript.spawnALetter){
 						
-						LetterBubbleScript lbs = lb.GetComponent <LetterBubbleScript>();
-						lbs.spawnALetter = false;
-						spawnLetter (getLetterIDX(), loopindex, 0, lbs.currentPosition, lb1 +1);
+						letterBubbleScript.spawnALetter = false;
+						spawnLetter (getLetterIDX(), loopindex, 0, letterBubbleScript.currentPosition, lb1 +1);
 						
 						/// tidy up if player has selected a letter that has moved offset by a sapwning letter
 						if (lb1 + 1 >= selectedLetterIndex && selectedpathIndex == loopindex){
@@ -906,7 +902,6 @@ public class Gamecontroller : MonoBehaviour {
 					float localDisp;
 					Vector3 targetCoord;
 					
-					List <GameObject> thisTrail;
 					Vector3 newPosition;
 					
 					
@@ -940,7 +935,6 @@ public class Gamecontroller : MonoBehaviour {
 						}
 						
 						letterBubbleScript.currentPosition -= localDisp * Time.deltaTime * 4f;
-						thisTrail = allLetterTrails[loopindex];
 						
 						targetCoord = thisPath.getNormalizedCoord(letterBubbleScript.currentPosition) + trailCentre;
 						
@@ -949,8 +943,7 @@ public class Gamecontroller : MonoBehaviour {
 						targetCoord.y = transform.position.y + (lb1 +1) * 0.01f;
 						
 						lb.transform.position = targetCoord;	
-						float a = 1f; 
-						letterBubbleScript.setAlpha(a);
+						letterBubbleScript.setAlpha(1f);
 					}
 					
 					
@@ -1047,7 +1040,7 @@ public class Gamecontroller : MonoBehaviour {
 				for (int j=0; j<trailLetters + extraLetters; j++)
 				{
 					
-					float localDisp = (float) (trailLetters + extraLetters - 1  - j);
+					float localDisp = trailLetters + extraLetters - 1  - j;
 					localDisp = (localDisp * letterSizeArray[loopindex] + trailtimers[loopindex]  % letterSizeArray[loopindex]) * letterSize;
 					spawnLetter (getLetterIDX(), loopindex, 0, localDisp);
 				}
@@ -1074,8 +1067,7 @@ public class Gamecontroller : MonoBehaviour {
 			letters[l] = word[h];
 			letters[h] = word[l];
 		}
-		string w = new string(letters);
-		return w;
+		return new string(letters);
 	}
 	
 	void checkForWord() {
@@ -1097,7 +1089,6 @@ public class Gamecontroller : MonoBehaviour {
 			List <char> charTrail = allLetterTrailChars [pathIndex];
 			List <GameObject> objectTrail = allLetterTrails [pathIndex];
 			int i = 0;
-			List <GameObject> trailPt = allLetterTrails [pathIndex];
 			
 			List <LetterBubbleScript> tempStore = allLetterTrailScripts[pathIndex]; 
 			for (int w =0; w< numChars; w++) {
@@ -1120,7 +1111,7 @@ public class Gamecontroller : MonoBehaviour {
 									wordFoundO = tempTrailObject;
 									wordStartIDX = i;
 									wordEndIDX = j;
-									gtrail = trailPt;	
+									gtrail = objectTrail;	
 									gPathIndex = pathIndex;
 								}
 							}
@@ -1137,7 +1128,7 @@ public class Gamecontroller : MonoBehaviour {
 									wordFoundO.Reverse();
 									wordStartIDX = i;
 									wordEndIDX = j;
-									gtrail = trailPt;
+									gtrail = objectTrail;
 									gPathIndex = pathIndex;
 								}	
 							}
@@ -1335,11 +1326,9 @@ public class Gamecontroller : MonoBehaviour {
 	GameObject doLetterCollision(Vector3 point, int pathIndex, out int adjacentMouseOverindex, int thisLetterIndex, GameObject ignoreObject){
 	
 		GameObject closestObject = null;
-		int thisPathIndex = 0;
 		int loopindex = thisLetterIndex;
 	
 		thisLetterIndex = 0;
-		thisPathIndex = 0;
 		adjacentMouseOverindex = loopindex;
 		
 		List <GameObject> loopPath = allLetterTrails[pathIndex];
@@ -1354,7 +1343,6 @@ public class Gamecontroller : MonoBehaviour {
 				if (LBS.depthAlpha > 0.5f){
 					thisClosestTest = thisDistance;
 					closestObject = thisBall;
-					thisPathIndex = thisLetterIndex;
 					adjacentMouseOverindex = thisLetterIndex;				
 				}
 				
@@ -1547,8 +1535,6 @@ public class Gamecontroller : MonoBehaviour {
 			topTrailBubbles = allLetterTrailScripts[selectedpathIndex];
 			updatePointsPenalty(getPenaltyCost(distance));
 			
-			int pathSize = tempTrail.Count;
-			
 			int position;
 			if (selectedLetterIndex < swapLetterIndex){
 				if (adjacentMouseOverindex < swapLetterIndex){
@@ -1724,7 +1710,7 @@ public class Gamecontroller : MonoBehaviour {
 	}
 	
 	void updatePointsPenalty(float distancePenalty){
-				pointsPenalty = (pointsPenalty * (20f - (float)distancePenalty)) / 20f;
+				pointsPenalty = (pointsPenalty * (20f - distancePenalty)) / 20f;
 	}
 	
 	int findIndex ( List <GameObject> trail, GameObject letter){
@@ -1917,8 +1903,6 @@ public class Gamecontroller : MonoBehaviour {
 						}
 						
 						case AdvertMode.APP_CIRCLE: {
-							int x = 0;
-							int y = 0;
 							break;
 						}
 						
@@ -2079,7 +2063,6 @@ public class Gamecontroller : MonoBehaviour {
 		charCountTotal = 0;
 		compensatedCharCount = (int[]) charCounts.Clone();
 		
-		int trackAdjusts = 0;
 		for(int al = 0; al < allLetterTrailScripts.Length; al++)
 		{
 			List <LetterBubbleScript> thisList = allLetterTrailScripts[al];
@@ -2105,7 +2088,6 @@ public class Gamecontroller : MonoBehaviour {
 		vowelCountTotal = 0;
 		compensatedVowelCounts = (int[]) vowelCounts.Clone();
 		
-		int trackAdjusts = 0;
 		for(int al = 0; al < allLetterTrailScripts.Length; al++)
 		{
 			List <LetterBubbleScript> thisList = allLetterTrailScripts[al];
@@ -2132,7 +2114,6 @@ public class Gamecontroller : MonoBehaviour {
 		consonantCountTotal = 0;
 		compensatedConsonantCounts = (int[]) consonantCounts.Clone();
 		
-		int trackAdjusts = 0;
 		for(int al = 0; al < allLetterTrailScripts.Length; al++)
 		{
 			List <LetterBubbleScript> thisList = allLetterTrailScripts[al];
