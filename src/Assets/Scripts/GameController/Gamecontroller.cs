@@ -80,8 +80,8 @@ public class Gamecontroller : MonoBehaviour {
 	private int pathIndex;
 	public int multiplierWordLengthThreshold = 4;
 	public float baseLetterBarFillRate = 2f;
-	private List <GameObject> gtrail;
-	private int gPathIndex;	
+	private List <GameObject> wordTrail;
+	private int wordPathIndex;	
 	public float levelLetterBarFillRate;
 	public int bonusWordLetterValue = 500;
 	public string bonusWord;
@@ -531,20 +531,20 @@ public class Gamecontroller : MonoBehaviour {
 	
 	public void setUpRenderDetailLevel(){
 		GameObject lightShaftGameObject;
-		bool strLightShaftstate;
+		bool lightShaftState;
 		if (persistentData.renderDetailLevel == 2){
-			strLightShaftstate = false;
+			lightShaftState = false;
 		}else{
-			strLightShaftstate= true;
+			lightShaftState= true;
 			
 		}
 		lightShaftGameObject= GameObject.Find ("lightShafts");
 		foreach(Transform childTransform in lightShaftGameObject.transform)
 		{
-			childTransform.gameObject.active= strLightShaftstate;
+			childTransform.gameObject.active= lightShaftState;
 		}
 		if (motes){
-			motes.active= strLightShaftstate;
+			motes.active= lightShaftState;
 		}
 	}
 	
@@ -778,7 +778,7 @@ public class Gamecontroller : MonoBehaviour {
 			{
 				letterSizeArray[pathIndex] = originaLetterSize / thisPath.pathLength;
 				
-				int lb1 = 0;
+				int letterIndex = 0;
 				foreach (GameObject lb in allLetterTrails[pathIndex] ){
 				
 					LetterBubbleScript letterBubbleScript = lb.GetComponent <LetterBubbleScript>();
@@ -789,7 +789,7 @@ public class Gamecontroller : MonoBehaviour {
 					
 					Vector3 targetCoord = thisPath.getNormalizedCoord(letterBubbleScript.targetPosition) + trailCentre;
 					letterBubbleScript.trailDepth = targetCoord.y;
-					targetCoord.y = 0.1f + transform.position.y + lb1 * 0.01f;
+					targetCoord.y = 0.1f + transform.position.y + letterIndex * 0.01f;
 					Vector3 newPosition = Vector3.Lerp(lb.transform.position, targetCoord, 0.15f);
 					
 					if (Vector3.Distance(newPosition, targetCoord) < 0.002f){
@@ -798,7 +798,7 @@ public class Gamecontroller : MonoBehaviour {
 					}	
 					
 					lb.transform.position = newPosition;
-					lb1++;	
+					letterIndex++;	
 				}
 				
 				
@@ -816,7 +816,7 @@ public class Gamecontroller : MonoBehaviour {
 			{
 				letterSizeArray[pathIndex] = originaLetterSize / thisPath.pathLength;
 				
-				int lb1 = 0;
+				int letterIndex = 0;
 				foreach (GameObject lb in allLetterTrails[pathIndex] ){
 					
 					LetterBubbleScript letterBubbleScript = lb.GetComponent <LetterBubbleScript>();
@@ -827,7 +827,7 @@ public class Gamecontroller : MonoBehaviour {
 						letterBubbleScript.toggleLetterVisibleOff();
 					}
 					Vector3 targetCoord = thisPath.getNormalizedCoord(letterBubbleScript.targetPosition) + trailCentre;
-					targetCoord.y += lb1 * 0.01f;
+					targetCoord.y += letterIndex * 0.01f;
 					Vector3 newPosition = Vector3.Lerp(lb.transform.position, targetCoord, 0.15f);
 					
 					if (Vector3.Distance(newPosition, targetCoord) < 0.002f){
@@ -836,7 +836,7 @@ public class Gamecontroller : MonoBehaviour {
 					}	
 					
 					lb.transform.position = newPosition;
-					lb1++;	
+					letterIndex++;	
 				}
 				
 				
@@ -856,23 +856,23 @@ public class Gamecontroller : MonoBehaviour {
 			{
 				gameOverObjects[loopindex].GetComponent <GameOverObject>().growing = false;
 				letterSizeArray[loopindex] = originaLetterSize / thisPath.pathLength;
-				int lb1 = 0;
+				int letterIndex = 0;
 				foreach (GameObject lb in allLetterTrails[loopindex] ){
 					LetterBubbleScript letterBubbleScript = lb.GetComponent <LetterBubbleScript>();
 					
 					if (letterBubbleScript.spawnALetter){
 						
 						letterBubbleScript.spawnALetter = false;
-						spawnLetter (getLetterIDX(), loopindex, 0, letterBubbleScript.currentPosition, lb1 +1);
+						spawnLetter (getLetterIDX(), loopindex, 0, letterBubbleScript.currentPosition, letterIndex +1);
 						
 						/// tidy up if player has selected a letter that has moved offset by a sapwning letter
-						if (lb1 + 1 >= selectedLetterIndex && selectedpathIndex == loopindex){
+						if (letterIndex + 1 >= selectedLetterIndex && selectedpathIndex == loopindex){
 
 							selectedLetterIndex--;
 						}
 						return;
 					}	
-					lb1 ++;
+					letterIndex ++;
 				}
 				loopindex ++;
 			}
@@ -893,12 +893,12 @@ public class Gamecontroller : MonoBehaviour {
 			{
 				gameOverObjects[loopindex].GetComponent <GameOverObject>().growing = false;
 				letterSizeArray[loopindex] = originaLetterSize / thisPath.pathLength;
-				int lb1 = 0;
+				int letterIndex = 0;
 				foreach (GameObject lb in allLetterTrails[loopindex] ){
 					LetterBubbleScript letterBubbleScript = lb.GetComponent <LetterBubbleScript>();
 					
 					//set target position
-					letterBubbleScript.targetPosition = (lb1 * letterSizeArray[loopindex] + trailtimers[loopindex]  % letterSizeArray[loopindex]) * letterSize;
+					letterBubbleScript.targetPosition = (letterIndex * letterSizeArray[loopindex] + trailtimers[loopindex]  % letterSizeArray[loopindex]) * letterSize;
 					float localDisp;
 					Vector3 targetCoord;
 					
@@ -911,7 +911,7 @@ public class Gamecontroller : MonoBehaviour {
 						
 
 						targetCoord = thisPath.getNormalizedCoord(letterBubbleScript.targetPosition) + trailCentre;
-						targetCoord.y = 0.1f + transform.position.y + lb1 * 0.01f;
+						targetCoord.y = 0.1f + transform.position.y + letterIndex * 0.01f;
 						
 						newPosition = Vector3.Lerp(lb.transform.position, targetCoord, Time.deltaTime * 10);
 						
@@ -940,7 +940,7 @@ public class Gamecontroller : MonoBehaviour {
 						
 						letterBubbleScript.trailDepth = targetCoord.y;
 						
-						targetCoord.y = transform.position.y + (lb1 +1) * 0.01f;
+						targetCoord.y = transform.position.y + (letterIndex +1) * 0.01f;
 						
 						lb.transform.position = targetCoord;	
 						letterBubbleScript.setAlpha(1f);
@@ -955,7 +955,7 @@ public class Gamecontroller : MonoBehaviour {
 						gameOverObjects[loopindex].GetComponent <GameOverObject>().growing = true;
 					}
 					
-					lb1 ++;
+					letterIndex ++;
 				}
 				loopindex ++;
 			}
@@ -968,8 +968,7 @@ public class Gamecontroller : MonoBehaviour {
 				}
 				
 				levelLost = true;
-				loopindex = 0;
-				for (;loopindex < currentLevel.pathTypes.Length; loopindex++){
+				for (loopindex = 0; loopindex < currentLevel.pathTypes.Length; loopindex++){
 					gameOverObjects[loopindex].GetComponent <GameOverObject>().doBurst();
 					wordFoundO.Clear ();
 				}
@@ -1090,9 +1089,9 @@ public class Gamecontroller : MonoBehaviour {
 			List <GameObject> objectTrail = allLetterTrails [pathIndex];
 			int i = 0;
 			
-			List <LetterBubbleScript> tempStore = allLetterTrailScripts[pathIndex]; 
+			List <LetterBubbleScript> trailScripts = allLetterTrailScripts[pathIndex]; 
 			for (int w =0; w< numChars; w++) {
-				tempStore[w].setInWord(false);
+				trailScripts[w].setInWord(false);
 			}
 			while (i + 3 <= numChars){
 				for (int j = i + 3; j <= numChars && j - i < maxToCheck; j++){ 
@@ -1111,8 +1110,8 @@ public class Gamecontroller : MonoBehaviour {
 									wordFoundO = tempTrailObject;
 									wordStartIDX = i;
 									wordEndIDX = j;
-									gtrail = objectTrail;	
-									gPathIndex = pathIndex;
+									wordTrail = objectTrail;	
+									wordPathIndex = pathIndex;
 								}
 							}
 						}
@@ -1128,8 +1127,8 @@ public class Gamecontroller : MonoBehaviour {
 									wordFoundO.Reverse();
 									wordStartIDX = i;
 									wordEndIDX = j;
-									gtrail = objectTrail;
-									gPathIndex = pathIndex;
+									wordTrail = objectTrail;
+									wordPathIndex = pathIndex;
 								}	
 							}
 						}								
@@ -1148,9 +1147,9 @@ public class Gamecontroller : MonoBehaviour {
 						}					
 					}
 
-					tempStore = allLetterTrailScripts[gPathIndex];
+					trailScripts = allLetterTrailScripts[wordPathIndex];
 					for (int w =wordStartIDX; w< wordEndIDX; w++) {
-						tempStore[w].setInWord(true);
+						trailScripts[w].setInWord(true);
 					}
 				
 				}
@@ -1218,7 +1217,7 @@ public class Gamecontroller : MonoBehaviour {
 			clearAndIncrementTutorial();
 			
 			for (int i =wordStartIDX; i< wordEndIDX; i++ ){
-				GameObject newBubbleObject = gtrail[i];
+				GameObject newBubbleObject = wordTrail[i];
 				LetterBubbleScript newBubble = newBubbleObject.GetComponent <LetterBubbleScript>();
 				
 				float tileValue = 0.1f / charCounts[newBubble.letterChar - 'a'];
@@ -1237,11 +1236,11 @@ public class Gamecontroller : MonoBehaviour {
 				}
 				
 			}
-			gtrail.RemoveRange(wordStartIDX,wordEndIDX - wordStartIDX);
+			wordTrail.RemoveRange(wordStartIDX,wordEndIDX - wordStartIDX);
 			persistentData.setOpenFeintWordAward(wordFound.Length);
 
-			allLetterTrailChars[gPathIndex].RemoveRange(wordStartIDX,wordEndIDX - wordStartIDX);
-			allLetterTrailScripts[gPathIndex].RemoveRange(wordStartIDX,wordEndIDX - wordStartIDX);
+			allLetterTrailChars[wordPathIndex].RemoveRange(wordStartIDX,wordEndIDX - wordStartIDX);
+			allLetterTrailScripts[wordPathIndex].RemoveRange(wordStartIDX,wordEndIDX - wordStartIDX);
 			
 			persistentData.incrementScore(getWordValue(wordFoundO, true));
 			pointsPenalty = 1f;
@@ -1338,9 +1337,9 @@ public class Gamecontroller : MonoBehaviour {
 			point.y = thisBall.transform.position.y;
 			float thisDistance = Vector3.Distance(point, thisBall.transform.position);
 			if (thisDistance < thisClosestTest && thisBall != ignoreObject && displacement == 1){
-				LetterBubbleScript LBS = thisBall.GetComponent <LetterBubbleScript>();
+				LetterBubbleScript letterBubbleScript = thisBall.GetComponent <LetterBubbleScript>();
 				
-				if (LBS.depthAlpha > 0.5f){
+				if (letterBubbleScript.depthAlpha > 0.5f){
 					thisClosestTest = thisDistance;
 					closestObject = thisBall;
 					adjacentMouseOverindex = thisLetterIndex;				
@@ -1370,9 +1369,9 @@ public class Gamecontroller : MonoBehaviour {
 				float thisDistance = Vector3.Distance(point, thisBall.transform.position);
 				if (thisDistance < thisClosestTest && thisDistance < 0.1f){
 					if (closestObject == null || closestObject.transform.position.y < thisBall.transform.position.y ){
-						LetterBubbleScript LBS = thisBall.GetComponent <LetterBubbleScript>();
+						LetterBubbleScript letterBubbleScript = thisBall.GetComponent <LetterBubbleScript>();
 						
-						if (LBS.depthAlpha > 0.5f){
+						if (letterBubbleScript.depthAlpha > 0.5f){
 							closestObject = thisBall;
 							thisPathIndex = pathIndex;
 							thisLetterIndex = letterCounter;
