@@ -36,8 +36,6 @@ public class LevelClass
         this.pathResolution = pathResolution;
         this.collectTarget = collectTarget;
         this.speed = speed;
-        this.patternFill = patternFill;
-        this.activeBonuses = activeBonuses;
         this.isBonusLevel = isBonusLevel;
 
         min.x = Mathf.Infinity;
